@@ -10,7 +10,6 @@ namespace Enough.Tests
     sealed class LoopbackServer : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
-        private readonly Task<Arrived> arrived;
 
         public LoopbackServer()
         {
@@ -20,12 +19,12 @@ namespace Enough.Tests
             probe.Stop();
             listener.Prefixes.Add(Url + "/");
             listener.Start();
-            arrived = receiveAsync();
+            Arrived = receiveAsync();
         }
 
         public string Url { get; }
 
-        public Task<Arrived> Arrived => arrived;
+        public Task<Arrived> Arrived { get; }
 
         private async Task<Arrived> receiveAsync()
         {
@@ -39,10 +38,9 @@ namespace Enough.Tests
             var response = System.Text.Encoding.UTF8.GetBytes("ok");
             context.Response.OutputStream.Write(response);
             context.Response.Close();
-            var rawUrl = request.RawUrl;
-            var query = rawUrl.Contains('?') ? rawUrl.Substring(rawUrl.IndexOf('?') + 1) : "";
-            return new Arrived(request.HttpMethod, "http://" + request.Url.Authority + rawUrl.Split('?')[0],
-                request.Headers["Authorization"], request.ContentType, body, FormDecode(query));
+            var pathAndQuery = request.RawUrl.Split('?', 2);
+            return new Arrived(request.HttpMethod, "http://" + request.Url.Authority + pathAndQuery[0],
+                request.Headers["Authorization"], request.ContentType, body, FormDecode(pathAndQuery.Length > 1 ? pathAndQuery[1] : ""));
         }
 
         public static List<KeyValuePair<string, string>> FormDecode(string encoded)
