@@ -34,6 +34,7 @@ namespace Enough.Tests
             Assert.Equal("AZaz09-._~", OAuthEncoding.Encode("AZaz09-._~"));
             Assert.Equal("%20%21%26%2B%2F%3D%25%09", OAuthEncoding.Encode(" !&+/=%\t"));
             Assert.Equal("%C3%A9", OAuthEncoding.Encode("é"));
+            Assert.Equal("%F0%9F%98%80", OAuthEncoding.Encode("\U0001F600"));
         }
 
         [Fact]

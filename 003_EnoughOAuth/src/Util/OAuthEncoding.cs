@@ -53,8 +53,8 @@ namespace Enough.OAuth.Util
 				else
 				{
 					// Characters above 127 are handed to WebUtility.UrlEncode, which encodes them
-					// as UTF-8 bytes.
-					appendBuilder.Append(WebUtility.UrlEncode(c.ToString()));
+					// as UTF-8 bytes; a surrogate pair goes as one character.
+					appendBuilder.Append(WebUtility.UrlEncode(char.IsSurrogatePair(toEncode, i) ? toEncode.Substring(i++, 2) : c.ToString()));
 				}
 			}
 		}
