@@ -74,15 +74,14 @@ namespace Enough.OAuth.Util
                 {
                     paramsSb.Append('&');
                 }
-                // Keys are not encoded; only the values are.
-                paramsSb.Append(parameter.Key)
-                    .Append('=');
+                OAuthEncoding.Encode(parameter.Key, paramsSb);
+                paramsSb.Append('=');
                 OAuthEncoding.Encode(parameter.Value, paramsSb);
             }
             
             OAuthEncoding.Encode(paramsSb.ToString(), sb);
-            // The key is "consumerSecret&tokenSecret"; with no token secret it still ends in '&'.
-            var toHash = CryptographicBuffer.ConvertStringToBinary(consumerSecret + "&" + tokenSecret, BinaryStringEncoding.Utf8);
+            // The key is the encoded "consumerSecret&tokenSecret"; with no token secret it still ends in '&'.
+            var toHash = CryptographicBuffer.ConvertStringToBinary(OAuthEncoding.Encode(consumerSecret) + "&" + OAuthEncoding.Encode(tokenSecret ?? ""), BinaryStringEncoding.Utf8);
             var hasher = MacAlgorithmProvider.OpenAlgorithm("HMAC_SHA1");
             CryptographicKey key = hasher.CreateKey(toHash);
             IBuffer buffer = CryptographicBuffer.ConvertStringToBinary(sb.ToString(), BinaryStringEncoding.Utf8);
