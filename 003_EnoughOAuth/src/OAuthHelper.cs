@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Text;
+using Windows.Foundation;
 using Windows.Web.Http;
 
 namespace Enough.OAuth
@@ -14,7 +15,7 @@ namespace Enough.OAuth
     /// </summary>
     public static class OAuthHelper
     {
-        public static Windows.Foundation.IAsyncOperationWithProgress<Windows.Web.Http.HttpResponseMessage, Windows.Web.Http.HttpProgress> PostFormUrlEncodedAsync(string url, string consumerKey, string consumerSecret, 
+        public static IAsyncOperationWithProgress<HttpResponseMessage, HttpProgress> PostFormUrlEncodedAsync(string url, string consumerKey, string consumerSecret, 
             string token = "", string tokenSecret = "", 
             IEnumerable<KeyValuePair<string, string>> parameters = null, OAuthAuthorizationPosition position = OAuthAuthorizationPosition.Header)
         {
@@ -52,7 +53,7 @@ namespace Enough.OAuth
             return postAsync(url, position, content, oauthParameters);
         }
 
-        public static Windows.Foundation.IAsyncOperationWithProgress<Windows.Web.Http.HttpResponseMessage, Windows.Web.Http.HttpProgress> PostMultipartFormDataAsync(string url, HttpMultipartFormDataContent content,
+        public static IAsyncOperationWithProgress<HttpResponseMessage, HttpProgress> PostMultipartFormDataAsync(string url, HttpMultipartFormDataContent content,
             string consumerKey, string consumerSecret, 
             string token = "", string tokenSecret = "", 
             IEnumerable<KeyValuePair<string, string>> parameters = null, OAuthAuthorizationPosition position = OAuthAuthorizationPosition.Header)
@@ -72,7 +73,7 @@ namespace Enough.OAuth
             return postAsync(url, OAuthAuthorizationPosition.Header, content, oauthParameters);
         }
 
-        public static Windows.Foundation.IAsyncOperationWithProgress<Windows.Web.Http.HttpResponseMessage, Windows.Web.Http.HttpProgress> GetAsync(string url, string consumerKey, string consumerSecret,
+        public static IAsyncOperationWithProgress<HttpResponseMessage, HttpProgress> GetAsync(string url, string consumerKey, string consumerSecret,
             string token = "", string tokenSecret = "",
             IEnumerable<KeyValuePair<string, string>> parameters = null, OAuthAuthorizationPosition position = OAuthAuthorizationPosition.Header, HttpCompletionOption completionOption=HttpCompletionOption.ResponseContentRead)
         {
@@ -129,7 +130,7 @@ namespace Enough.OAuth
         /// The content is not part of the signature; only the parameters passed in are signed, and
         /// the credentials always go in the header.
         /// </summary>
-        public static Windows.Foundation.IAsyncOperationWithProgress<Windows.Web.Http.HttpResponseMessage, Windows.Web.Http.HttpProgress> PostAsync(string url, IHttpContent content,
+        public static IAsyncOperationWithProgress<HttpResponseMessage, HttpProgress> PostAsync(string url, IHttpContent content,
             string consumerKey, string consumerSecret,
             string token = "", string tokenSecret = "",
             IEnumerable<KeyValuePair<string, string>> parameters = null, OAuthAuthorizationPosition position = OAuthAuthorizationPosition.Header)
@@ -138,7 +139,7 @@ namespace Enough.OAuth
             return postAsync(url, OAuthAuthorizationPosition.Header, content, oauthParameters);
         }
 
-        private static Windows.Foundation.IAsyncOperationWithProgress<Windows.Web.Http.HttpResponseMessage, Windows.Web.Http.HttpProgress> postAsync(string url, OAuthAuthorizationPosition position, IHttpContent content, ParameterList authParameters)
+        private static IAsyncOperationWithProgress<HttpResponseMessage, HttpProgress> postAsync(string url, OAuthAuthorizationPosition position, IHttpContent content, ParameterList authParameters)
         {
             var client = prepareClient(position, authParameters);
             return client.PostAsync(new Uri(url), content);
