@@ -35,7 +35,7 @@ namespace Enough.OAuth
                 oauthParameters.Sort(new ParameterComparer());
                 // First never throws here because CreateOAuthParameters always adds
                 // oauth_signature.
-                var signaturePair = oauthParameters.First(p => p.Key == "oauth_signature");
+                var signaturePair = oauthParameters.First(p => p.Key == OAuthParameters.SIGNATURE);
                 oauthParameters.Remove(signaturePair);
                 oauthParameters.Add(signaturePair);
                 content = new HttpFormUrlEncodedContent(oauthParameters);
@@ -92,7 +92,7 @@ namespace Enough.OAuth
                 }
 
                 oauthParameters.Sort(new ParameterComparer());
-                var signaturePair = oauthParameters.First(p => p.Key == "oauth_signature");
+                var signaturePair = oauthParameters.First(p => p.Key == OAuthParameters.SIGNATURE);
                 oauthParameters.Remove(signaturePair);
                 oauthParameters.Add(signaturePair);
                 // The url must not already contain a query, because the first parameter is always
