@@ -97,25 +97,25 @@ namespace Enough.OAuth
                 oauthParameters.Add(signaturePair);
                 // The url must not already contain a query, because the first parameter is always
                 // joined with '?'.
-                char c = '?';
+                char separator = '?';
                 foreach (var p in oauthParameters)
                 {
-                    builder.Append(c);
+                    builder.Append(separator);
                     // Keys are appended without encoding, so parameter names must be URL-safe.
                     builder.Append(p.Key).Append('=').Append(WebUtility.UrlEncode(p.Value));
-                    c = '&';
+                    separator = '&';
                 }
             } else if (parameters != null)
             {
                 // In Header mode only the caller's parameters go in the query; the credentials
                 // travel in the header.
                 var orderedParameters = parameters.OrderBy(p => p, new ParameterComparer());
-                char c = '?';
+                char separator = '?';
                 foreach (var p in orderedParameters)
                 {
-                    builder.Append(c);
+                    builder.Append(separator);
                     builder.Append(p.Key).Append('=').Append(WebUtility.UrlEncode(p.Value));
-                    c = '&';
+                    separator = '&';
                 }
             }
 

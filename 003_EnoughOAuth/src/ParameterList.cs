@@ -53,12 +53,12 @@ namespace Enough.OAuth
                 var builder = new StringBuilder();
                 for (var index = 0; index < this.Count; index++)
                 {
-                    var tmp = this[index];
+                    var parameter = this[index];
                     if (index != 0)
                     {
                         builder.Append('&');
                     }
-                    builder.Append(tmp.Key).Append('=').Append(tmp.Value);
+                    builder.Append(parameter.Key).Append('=').Append(parameter.Value);
                 }
                 return builder.ToString();
             }

@@ -29,8 +29,8 @@ namespace Enough.OAuth.Util
             // request unique.
             var timeStamp = DateTime.UtcNow.SinceEpoch().ToString();
             authParameters.Add(OAuthParameters.TIMESTAMP, timeStamp);
-            var nounce = Guid.NewGuid().ToString();
-            authParameters.Add(OAuthParameters.NONCE, nounce);
+            var nonce = Guid.NewGuid().ToString();
+            authParameters.Add(OAuthParameters.NONCE, nonce);
             authParameters.Add(OAuthParameters.SIGNATURE_METHOD, "HMAC-SHA1");
             // oauth_token is left out when the token is null or empty, for calls made before a
             // token exists.
@@ -81,9 +81,9 @@ namespace Enough.OAuth.Util
             
             OAuthEncoding.Encode(paramsSb.ToString(), sb);
             // The key is the encoded "consumerSecret&tokenSecret"; with no token secret it still ends in '&'.
-            var toHash = CryptographicBuffer.ConvertStringToBinary(OAuthEncoding.Encode(consumerSecret) + "&" + OAuthEncoding.Encode(tokenSecret ?? ""), BinaryStringEncoding.Utf8);
+            var keyMaterial = CryptographicBuffer.ConvertStringToBinary(OAuthEncoding.Encode(consumerSecret) + "&" + OAuthEncoding.Encode(tokenSecret ?? ""), BinaryStringEncoding.Utf8);
             var hasher = MacAlgorithmProvider.OpenAlgorithm("HMAC_SHA1");
-            CryptographicKey key = hasher.CreateKey(toHash);
+            CryptographicKey key = hasher.CreateKey(keyMaterial);
             IBuffer buffer = CryptographicBuffer.ConvertStringToBinary(sb.ToString(), BinaryStringEncoding.Utf8);
             IBuffer hmaced = CryptographicEngine.Sign(key,buffer);
             string hmac = CryptographicBuffer.EncodeToBase64String(hmaced);
@@ -97,12 +97,12 @@ namespace Enough.OAuth.Util
         public static string CreateAuthorizationHeaderValue(ParameterList authParameters)
         {
             var builder = new StringBuilder().Append("OAuth");
-            string c = " ";
-            foreach (var d in authParameters.OrderBy(d => d, new ParameterComparer()))
+            string separator = " ";
+            foreach (var parameter in authParameters.OrderBy(p => p, new ParameterComparer()))
             {
-                builder.Append(c);
-                builder.Append(d.Key).Append("=\"").Append(OAuthEncoding.Encode(d.Value)).Append("\"");
-                c = ", ";
+                builder.Append(separator);
+                builder.Append(parameter.Key).Append("=\"").Append(OAuthEncoding.Encode(parameter.Value)).Append("\"");
+                separator = ", ";
             }
             return builder.ToString();
         }
