@@ -108,17 +108,17 @@ namespace Enough.Converter
 
 		public object ConvertBack( object value, Type targetType, object parameter, CultureInfo culture)
 		{
-            SolidColorBrush color = (SolidColorBrush)value;
+            SolidColorBrush brush = (SolidColorBrush)value;
 			// A null brush returns null; a value of another type throws on the cast above.
-			if ( color == null )
+			if ( brush == null )
 			{
 				return null;
 			}
-            Color xColor = color.Color;
+            Color color = brush.Color;
 			StringBuilder builder = new StringBuilder();
-			this.appendHex( xColor.R, builder );
-			this.appendHex( xColor.G, builder );
-			this.appendHex( xColor.B, builder );
+			this.appendHex( color.R, builder );
+			this.appendHex( color.G, builder );
+			this.appendHex( color.B, builder );
 			return builder.ToString();
 		}
 
