@@ -27,8 +27,7 @@ namespace Enough.Converter
             byte blue = System.Convert.ToByte(theColor.Substring(5, 2), 16);
 
             // Alpha is always fully opaque; any alpha in the input is not read.
-            var brush = new SolidColorBrush(Color.FromArgb(255,red, green, blue));
-			return brush;
+            return new SolidColorBrush(Color.FromArgb(255,red, green, blue));
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

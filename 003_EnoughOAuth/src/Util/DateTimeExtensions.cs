@@ -11,8 +11,7 @@ namespace Enough.OAuth.Util
         {
             // The DateTime's Kind is ignored, so pass a UTC time; the fraction is truncated, e.g.
             // 90.9 seconds gives 90.
-            long seconds = (long)(time - new DateTime(1970, 1, 1)).TotalSeconds;
-            return seconds;
+            return (long)(time - new DateTime(1970, 1, 1)).TotalSeconds;
         }
     }
 }

@@ -1,4 +1,3 @@
-using Enough.OAuth.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,8 +85,7 @@ namespace Enough.OAuth.Util
             CryptographicKey key = hasher.CreateKey(keyMaterial);
             IBuffer buffer = CryptographicBuffer.ConvertStringToBinary(sb.ToString(), BinaryStringEncoding.Utf8);
             IBuffer hmaced = CryptographicEngine.Sign(key,buffer);
-            string hmac = CryptographicBuffer.EncodeToBase64String(hmaced);
-            return hmac;
+            return CryptographicBuffer.EncodeToBase64String(hmaced);
         }
 
         /// <summary>
